@@ -65,7 +65,7 @@ public class winOnMapMessage : MonoBehaviour {
                     {
                         GameSettings.CurrentState.gui_switcher1 = true;//Inside
                     }
-                    if (StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].Type == LevelTypes.Dubleside)
+                    if (StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].Type == LevelTypes.Dualside)
                     {
                         GameSettings.CurrentState.gui_switcher2 = false;//dual
                         StaticSettingsForMap.SelectedDualLevelFile = "d" + StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].LevelName;
@@ -86,7 +86,7 @@ public class winOnMapMessage : MonoBehaviour {
 
 public enum LevelTypes
 {
-    Dubleside,
+    Dualside,
     Singleside
 }
 
