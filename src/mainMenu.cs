@@ -50,6 +50,7 @@ public class mainMenu : MonoBehaviour {
 			soundDisabled = true;
 		}
 		if (soundDisabled == false) { MainMenuThemeSound.audio.Play(); }
+		rateSystem();
 	}
 	
 	
@@ -150,7 +151,7 @@ public class mainMenu : MonoBehaviour {
 			GameObject messageWindow = Instantiate(rateGameMessage, new Vector3(0, 0, -5), Quaternion.Euler(0, 0, 0)) as GameObject;
 			messageWindow.name = "gameRateMessage";
 			transparentLock.SetActive(true);
-			gameExitMessageShowed = true;
+			gameRateMessageShowed = true;
 		}
 	}
 	

@@ -27,6 +27,9 @@ namespace UnityEngine
         /// <summary>(host) The name of the scene loaded last.</summary>
         public static string scene { get; private set; }
 
+        /// <summary>(host) The scene's objects that have no parent, in the order they were made.</summary>
+        public static GameObject[] roots { get { return objects.Where(g => g.transform.parent == null).ToArray(); } }
+
         internal static void Print(string line) { Output(line); }
 
         /// <summary>(host) The builder of a scene made in the editor, under the scene's name.</summary>
@@ -38,7 +41,7 @@ namespace UnityEngine
         /// <summary>(host) Every scene object goes and the builder makes the new scene; its scripts wake.</summary>
         public static void Load(string name)
         {
-            foreach (GameObject g in objects) Kill(g);
+            foreach (GameObject g in objects.ToList()) Kill(g);
             objects.Clear();
             scripts.Clear();
             routines.Clear();

@@ -100,6 +100,8 @@ namespace UnityEngine
             return (T)components.FirstOrDefault(c => !c.destroyed && c is T);
         }
 
+        public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
+
         public Component GetComponent(string type)
         {
             return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);

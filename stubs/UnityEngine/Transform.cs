@@ -68,6 +68,10 @@ namespace UnityEngine
 
         static Vector3 Inverse(Vector3 s) { return new Vector3(1 / s.x, 1 / s.y, 1 / s.z); }
 
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index) { return children[index]; }
+
         /// <summary>A direct child of that name.</summary>
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.name == name && !c.destroyed); }
 
