@@ -329,7 +329,8 @@ public class LevelSelect : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Writes the centred level back into GameSettings so the next Start opens on it. The label is
+	/// Writes the centred level back into GameSettings and saves it, since Start reloads the saved
+	/// settings, so the next Start opens on it. The label is
 	/// 1-based, e.g. "3 / 10".
 	/// </summary>
 	private void ShowCurrentLevel(){
@@ -368,6 +369,7 @@ public class LevelSelect : MonoBehaviour
 				gui_checkbox.SetActive(false);
 			}
 		}
+		GameSettings.CurrentState.editor.SaveSettingsToDisk();
 	}	
 
 }

@@ -11,6 +11,21 @@ public static class Scenes
 	{
 		Engine.Register("splash", Splash);
 		Engine.Register("mainmenu", MainMenu);
+		Engine.Register("newGame", NewGame);
+		for (int i = 1; i <= 39; i++)
+		{
+			string type = i.ToString();
+			Resources.Register("blocks/" + type, GameObject.Prefab(type, () =>
+			{
+				GameObject tile = Button(type, null, 0, 0, 0, new Vector3(0.669f, 0.306f, 0.937f));
+				tile.tag = "block";
+				return tile;
+			}));
+		}
+		Resources.Register("blocks/mark", GameObject.Prefab("mark", () => new GameObject("mark")));
+		Resources.Register("blocks/select", GameObject.Prefab("select", () => new GameObject("select")));
+		Resources.Register("textures/texture", new Texture("texture"));
+		Resources.Register("textures/texture2", new Texture("texture2"));
 	}
 
 	static GameObject Make(string name, GameObject parent, float x, float y, float z, params Type[] types)
@@ -103,5 +118,39 @@ public static class Scenes
 			script.headerText = Label("headerText", root, 0, 1, 0);
 			script.rateAppPleaseText = Label("rateAppPleaseText", root, 0, 0, 0);
 		});
+	}
+
+	static void NewGame()
+	{
+		// LevelSelect comes before startNewGame in the script order: its Start loads the saved picks
+		// that startNewGame's Start shows.
+		GameObject camera = MenuCamera(typeof(touchControl), typeof(LevelSelect), typeof(startNewGame));
+		startNewGame start = camera.GetComponent<startNewGame>();
+		LevelSelect picker = camera.GetComponent<LevelSelect>();
+		start.Loading = Off(Make("Loading", null, 0, 0, -1));
+		start.loadingText = Label("loadingText", start.Loading, 0, 0, 0);
+		start.newGameText = Label("newGameText", null, 0, 4.5f, 0);
+		start.ButtonClickSound = Sound("ButtonClickSound");
+		start.StartNewGameSound = Sound("StartNewGameSound");
+		picker.CurrentLevelNumberMesh = Label("CurrentLevelNumberMesh", null, 0, 3.8f, 0).gameObject;
+		picker.CurrentLevelName = Label("CurrentLevelName", null, 0, 3.3f, 0).gameObject;
+		picker.LeftPlusContainerPosition = new Vector3(-12, 0.5f, 0);
+		picker.LeftContainerPosition = new Vector3(-6, 0.5f, 0);
+		picker.CentralContainerPosition = new Vector3(0, 0.5f, 0);
+		picker.RightContainerPosition = new Vector3(6, 0.5f, 0);
+		picker.RightPlusContainerPosition = new Vector3(12, 0.5f, 0);
+		picker.SwipeSpeed = 5;
+
+		GameObject content = Make("content", null, 0, 0, 0);
+		Make("switch", Button("gui_switcher1", content, -1.5f, -3, 0, MenuButton, typeof(Animation)), 0, 0, 0);
+		Make("switch", Button("gui_switcher2", content, 1.5f, -3, 0, MenuButton, typeof(Animation)), 0, 0, 0);
+		start.backText = Label("backText", Button("gui_pushBackButton", content, -1.5f, -4.2f, 0, MenuButton, typeof(Animation)), 0, 0, 0);
+		start.playText = Label("playText", Button("gui_pushGameButton", content, 1.5f, -4.2f, 0, MenuButton, typeof(Animation)), 0, 0, 0);
+		Button("gui_arrow_left", content, -2.6f, 0.5f, 0, new Vector3(0.7f, 0.7f, 0.2f), typeof(Animation));
+		Button("gui_arrow_right", content, 2.6f, 0.5f, 0, new Vector3(0.7f, 0.7f, 0.2f), typeof(Animation));
+		Make("gui_checkbox", content, 0, 2.7f, 0, typeof(Animation));
+		Label("skinNameText", content, -1.5f, -2.3f, 0);
+		Label("gameModeText", content, 1.5f, -2.3f, 0);
+		Button("TouchZone", content, 0, 0.5f, -1, new Vector3(4, 4, 0.1f));
 	}
 }
