@@ -5,7 +5,7 @@ using Xunit;
 
 public class PickerTests
 {
-	static string ToPicker(string data = null)
+	public static string ToPicker(string data = null)
 	{
 		data = Play.ToMenu(data);
 		Player.Tap("mainmenu_playbutton2");
@@ -107,6 +107,18 @@ public class PickerTests
 		Player.Tap("gui_arrow_right");
 		Player.Wait(1.5f);
 		Assert.NotNull(GameObject.Find("gui_checkbox"));
+	}
+
+	[Fact]
+	public void PlayStartsTheLevelInTheMiddle()
+	{
+		ToPicker();
+		Player.Tap("gui_arrow_right");
+		Player.Wait(1.5f);
+		Player.Tap("gui_pushGameButton");
+		Player.Wait(0.5f);
+		Assert.Equal("dualSideGame", Engine.scene);
+		Assert.Equal(12, GameTests.Tiles().Length);
 	}
 
 	[Fact]

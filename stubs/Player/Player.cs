@@ -65,9 +65,15 @@ public static class Player
 			Engine.Output("no " + name);
 			return;
 		}
-		Vector2 at = ((Camera)UnityEngine.Object.FindObjectOfType(typeof(Camera))).WorldToScreenPoint(target.transform.position);
+		Tap(target.transform.position, target.GetComponent<Button>());
+	}
+
+	/// <summary>One finger on the screen point of that world point; a UI button there is pressed too.</summary>
+	public static void Tap(Vector3 position, Button button = null)
+	{
+		Vector2 at = ((Camera)UnityEngine.Object.FindObjectOfType(typeof(Camera))).WorldToScreenPoint(position);
 		Touch(TouchPhase.Began, at);
-		target.GetComponent<Button>()?.onClick();
+		button?.onClick();
 		Touch(TouchPhase.Ended, at);
 	}
 

@@ -12,6 +12,7 @@ public static class Scenes
 		Engine.Register("splash", Splash);
 		Engine.Register("mainmenu", MainMenu);
 		Engine.Register("newGame", NewGame);
+		Engine.Register("dualSideGame", DualSideGame);
 		for (int i = 1; i <= 39; i++)
 		{
 			string type = i.ToString();
@@ -152,5 +153,66 @@ public static class Scenes
 		Label("skinNameText", content, -1.5f, -2.3f, 0);
 		Label("gameModeText", content, 1.5f, -2.3f, 0);
 		Button("TouchZone", content, 0, 0.5f, -1, new Vector3(4, 4, 0.1f));
+	}
+
+	static void DualSideGame()
+	{
+		// The camera looks down on the pyramid; the dialogs come at y = 4.2, above the lock at y = 4.
+		GameObject camera = Make("Main Camera", null, 0, 10, 0, typeof(Camera), typeof(touchControl), typeof(levelBuild));
+		camera.transform.localEulerAngles = new Vector3(90, 0, 0);
+		levelBuild game = camera.GetComponent<levelBuild>();
+		game.ButtonClickSound = Sound("ButtonClickSound");
+		game.BlockSelectSound = Sound("BlockSelectSound");
+		game.RotateSound = Sound("RotateSound");
+		game.RemoveSound = Sound("RemoveSound");
+		game.transparentLock = Off(Button("transparentLock", null, 0, 4, 0, new Vector3(20, 0.1f, 20)));
+		game.shuffleIcon = Off(Make("shuffleIcon", null, 0, 4.5f, 0));
+		game.Gestures = Off(Button("Gestures", null, 0, 3, 4, new Vector3(3, 0.1f, 1), typeof(GestureShow), typeof(Animator)));
+		Make("skyBox", null, 0, -5, 0, typeof(Renderer));
+		Make("Directional light", null, 0, 6, 0, typeof(Light));
+		Make("Point light", null, 0, 6, 2, typeof(Light));
+
+		GameObject container = Make("LevelContainer", null, 0, 0, 0, typeof(Animation));
+		var poses = container.GetComponent<Animation>().endPoses;
+		poses["rotateToBackLeft"] = poses["rotateToBackRight"] = new Vector3(0, 0, 180);
+		poses["rotateToFrontLeft"] = poses["rotateToFrontRight"] = Vector3.zero;
+		Make("pyramid", container, 0, 0, 0);
+
+		Label("freePairText", null, -2, 1, 4.7f);
+		Label("blockCountText", null, -0.7f, 1, 4.7f);
+		Label("shuffleCountText", null, 0.7f, 1, 4.7f);
+		Label("time", null, 2, 1, 4.7f);
+		GameObject buttons = Make("buttons", null, 0, 1, -4.3f, typeof(Animation));
+		foreach (string name in new[] { "menu_button", "shuffle_button", "help_button" })
+			Button(name, buttons, buttons.transform.childCount * 2 - 2, 0, 0, new Vector3(1.2f, 0.2f, 0.6f));
+
+		game.youWinMessage = Dialog<winMessage>("youWinMessage", (script, root) =>
+		{
+			script.headerText = Label("headerText", root, 0, 1.5f, 0);
+			script.timeTextOutput = Label("timeTextOutput", root, 0, 0.7f, 0);
+			script.playAgainText = Label("playAgainText", root, 0, 0, 0);
+		});
+		game.youLooseMessage = Dialog<looseMessage>("youLooseMessage", (script, root) =>
+		{
+			script.headerText = Label("headerText", root, 0, 1.5f, 0);
+			script.playAgainText = Label("playAgainText", root, 0, 0, 0);
+		});
+		game.levelExitMessage = Dialog<levelExitMessage>("levelExitMessage", (script, root) =>
+		{
+			script.headerText = Label("headerText", root, 0, 1.5f, 0);
+			script.ifYouStopGameText = Label("ifYouStopGameText", root, 0, 0, 0);
+		});
+		game.winOnMapMessage = GameObject.Prefab("winOnMapMessage", () =>
+		{
+			var root = new GameObject("winOnMapMessage", typeof(winOnMapMessage));
+			winOnMapMessage script = root.GetComponent<winOnMapMessage>();
+			script.headerText = Label("headerText", root, 0, 1.5f, 0);
+			script.timeTextOutput = Label("timeTextOutput", root, 0, 0.7f, 0);
+			Button("messageMapButton", root, -1.8f, -1.5f, 0, DialogButton);
+			Button("messageReplayButton", root, 0, -1.5f, 0, DialogButton);
+			script.NextLevelButton = Make("NextLevelButton", root, 1.8f, -1.5f, 0);
+			Button("messageNextButton", script.NextLevelButton, 0, 0, 0, DialogButton);
+			return root;
+		});
 	}
 }

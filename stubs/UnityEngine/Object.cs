@@ -112,8 +112,7 @@ namespace UnityEngine
         /// <summary>Adds the script class of that name.</summary>
         public Component AddComponent(string className)
         {
-            return AddComponent(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-                .First(t => t.Name == className && typeof(Component).IsAssignableFrom(t)));
+            return AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).First(t => t != null));
         }
 
         public Component AddComponent(Type type)

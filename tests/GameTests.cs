@@ -1,0 +1,219 @@
+using System.Linq;
+using GameSettings;
+using Syladex;
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+	/// <summary>From the picker, the level that many steps right in that list, on a deal of that seed.</summary>
+	public static void ToGame(bool single, int right, int seed)
+	{
+		PickerTests.ToPicker();
+		if (single)
+		{
+			Player.Tap("gui_switcher2");
+			Player.Wait(0.5f);
+		}
+		for (int i = 0; i < right; i++)
+		{
+			Player.Tap("gui_arrow_right");
+			Player.Wait(1.5f);
+		}
+		UnityEngine.Random.seed = seed;
+		Player.Tap("gui_pushGameButton");
+		Player.Wait(0.5f);
+	}
+
+	public static GameObject[] Tiles() { return GameObject.FindGameObjectsWithTag("block"); }
+	public static int Layer(GameObject tile) { return int.Parse(tile.name.Split('_')[1]); }
+	public static int Type(GameObject tile) { return int.Parse(tile.name.Split('_')[6]); }
+	public static bool Marked(GameObject tile) { return tile.transform.FindChild("mark") != null; }
+
+	/// <summary>Two marked tiles of one type on that layer.</summary>
+	public static GameObject[] Pair(int layer)
+	{
+		return Tiles().Where(t => Marked(t) && Layer(t) == layer).GroupBy(Type).First(g => g.Count() > 1).Take(2).ToArray();
+	}
+
+	/// <summary>Taps every pair of a one-layer level away.</summary>
+	public static void Clear()
+	{
+		while (Tiles().Length > 0)
+		{
+			foreach (GameObject tile in Pair(0)) Player.Tap(tile.name);
+			Player.Wait(0.6f);
+		}
+	}
+
+	[Fact]
+	public void TheMiddleLevelIsBuiltWithPairedTilesMarkedFreeTilesAndCounters()
+	{
+		ToGame(false, 0, 1);
+		Assert.Equal("dualSideGame", Engine.scene);
+		Assert.Equal(34, Tiles().Length);
+		Assert.All(Tiles().GroupBy(Type), g => Assert.Equal(0, g.Count() % 2));
+		Assert.Equal(12, Tiles().Count(Marked));
+		Assert.True(Tiles().Where(t => Marked(t) && Layer(t) == 1).Count() == 0);
+		Assert.NotEqual("0", Play.Text("freePairText"));
+		Assert.Equal("34", Play.Text("blockCountText"));
+		Assert.Equal("3", Play.Text("shuffleCountText"));
+		Player.Wait(1);
+		Assert.Equal("00:00:01", Play.Text("time"));
+		Assert.Equal("texture", GameObject.Find("skyBox").renderer.material.mainTexture.name);
+	}
+
+	[Fact]
+	public void TheNightSkinPicksItsSkyAndLights()
+	{
+		PickerTests.ToPicker();
+		Player.Tap("gui_switcher1");
+		Player.Tap("gui_pushGameButton");
+		Player.Wait(0.5f);
+		Assert.Equal("texture2", GameObject.Find("skyBox").renderer.material.mainTexture.name);
+		Assert.Equal(0.62f, GameObject.Find("Directional light").light.intensity);
+		Assert.Equal(0.94f, GameObject.Find("Point light").light.intensity);
+	}
+
+	[Fact]
+	public void TapsSelectFreeTilesMoveTheSelectionIgnoreCoveredTilesAndRemovePairs()
+	{
+		ToGame(false, 0, 1);
+		GameObject[] pair = Pair(2);
+		GameObject other = Tiles().First(t => Marked(t) && Layer(t) == 2 && Type(t) != Type(pair[0]));
+		Player.Tap(other.name);
+		Assert.NotNull(other.transform.FindChild("select"));
+		Player.Tap(pair[0].name);
+		Assert.Null(other.transform.FindChild("select"));
+		Assert.NotNull(pair[0].transform.FindChild("select"));
+
+		// the uncovered rim of a corner tile of the middle layer, under the top layer
+		GameObject covered = Tiles().First(t => t.name.StartsWith("y_1_z_0_x_0_"));
+		Player.Tap(covered.transform.position + new Vector3(-0.3f, 0, 0.4f));
+		Assert.Null(covered.transform.FindChild("select"));
+		Assert.Equal("34", Play.Text("blockCountText"));
+
+		Player.Tap(pair[1].name);
+		Assert.NotNull(pair[0].GetComponent<killBlock>());
+		Player.Wait(0.1f);
+		Assert.True(pair[1].transform.localScale.x < 1);
+		Assert.Equal("32", Play.Text("blockCountText"));
+		Player.Wait(0.5f);
+		Assert.Equal(32, Tiles().Length);
+		Assert.DoesNotContain(pair[0], Tiles());
+	}
+
+	[Fact]
+	public void ADoubleSideLevelHintsTheSwipeAndTurnsToTilesFreeFromTheBack()
+	{
+		ToGame(false, 0, 1);
+		Assert.NotNull(GameObject.Find("Gestures"));
+		Player.Swipe(-200);
+		Assert.Null(GameObject.Find("Gestures"));
+		Assert.Equal(180, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
+		foreach (GameObject tile in Pair(0)) Player.Tap(tile.name);
+		Player.Wait(0.6f);
+		Assert.Equal(32, Tiles().Length);
+
+		ToGame(true, 0, 1);
+		Assert.Null(GameObject.Find("Gestures"));
+		Player.Swipe(200);
+		Assert.Equal(0, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
+	}
+
+	[Fact]
+	public void ShuffleDealsTheRemainingTilesAgainThreeTimesAtMost()
+	{
+		ToGame(false, 0, 1);
+		for (int left = 2; left >= -1; left--)
+		{
+			string[] before = Tiles().Select(t => t.name).ToArray();
+			Player.Tap("shuffle_button");
+			Player.Wait(0.2f);
+			Assert.Equal(System.Math.Max(left, 0).ToString(), Play.Text("shuffleCountText"));
+			Assert.Equal(left >= 0, !before.SequenceEqual(Tiles().Select(t => t.name)));
+			Assert.Equal(34, Tiles().Length);
+			Assert.NotEqual("0", Play.Text("freePairText"));
+		}
+	}
+
+	[Fact]
+	public void HelpSpinsAFreePairTurningThePyramidToItFirst()
+	{
+		ToGame(false, 0, 5);
+		int top = Tiles().Where(Marked).GroupBy(Type).Where(g => g.Count() > 1).Max(g => g.Key);
+		GameObject[] pair = Tiles().Where(t => Marked(t) && Type(t) == top).ToArray();
+		Assert.All(pair, t => Assert.Equal(0, Layer(t)));
+		Player.Tap("help_button");
+		Assert.Equal(180, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
+		Assert.Null(pair[0].GetComponent<showPair>());
+		Player.Wait(0.6f);
+		Assert.Equal(2, pair.Count(t => t.GetComponent<showPair>() != null));
+	}
+
+	[Fact]
+	public void TheMenuButtonAndEscapeAskBeforeLeavingToThePicker()
+	{
+		ToGame(false, 0, 1);
+		Player.Tap("menu_button");
+		Player.Wait(0.1f);
+		Assert.Equal(Localization.GetString("exitToMenu"), Play.Text("headerText"));
+		Player.Tap("messageNoButton");
+		Assert.Null(GameObject.Find("levelExitMessage"));
+		Player.Key(KeyCode.Escape);
+		Player.Tap("messageOkButton");
+		Assert.Equal("newGame", Engine.scene);
+	}
+
+	[Fact]
+	public void ClearingEveryTileWinsMarksTheLevelSolvedAndOffersAnotherGo()
+	{
+		ToGame(true, 0, 1);
+		Clear();
+		Assert.NotNull(GameObject.Find("youWinMessage(Clone)"));
+		Assert.StartsWith(Localization.GetString("pyramidSolvedFor") + " 00:00:0", Play.Text("timeTextOutput"));
+		Player.Tap("messageOkButton");
+		Assert.Equal("dualSideGame", Engine.scene);
+		Assert.Equal(4, Tiles().Length);
+		Clear();
+		Player.Tap("messageNoButton");
+		Assert.Equal("newGame", Engine.scene);
+		Player.Wait(0.1f);
+		Assert.NotNull(GameObject.Find("gui_checkbox"));
+	}
+
+	[Fact]
+	public void OneFreeTileLeftLosesAndTheDialogOffersAnotherGo()
+	{
+		ToGame(true, 2, 1);
+		GameObject[] ends = Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray();
+		Assert.Equal(Type(ends[0]), Type(ends[1]));
+		foreach (GameObject tile in ends) Player.Tap(tile.name);
+		Player.Wait(0.1f);
+		Assert.NotNull(GameObject.Find("youLooseMessage(Clone)"));
+		UnityEngine.Random.seed = 1;
+		Player.Tap("messageOkButton");
+		Assert.Equal(2, Play.Events.FindAll(e => e == "scene dualSideGame").Count);
+		foreach (GameObject tile in Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray()) Player.Tap(tile.name);
+		Player.Wait(0.1f);
+		Player.Tap("messageNoButton");
+		Assert.Equal("newGame", Engine.scene);
+	}
+
+	[Fact]
+	public void EqualFreeTilesPairOnceEachAndThreeMakeOnePair()
+	{
+		Play.Start();
+		CurrentState.gui_switcher2 = true;
+		CurrentState.SelectedSingleLevelFile = "s1";
+		var level = new currentLevel();
+		level.readLevelFromAssets();
+		foreach (var (types, pairs) in new[] { (new[] { 5, 5, 7, 7 }, 2), (new[] { 5, 5, 5, 7 }, 1) })
+		{
+			level.blocksOnLevel = new GameObject[4];
+			for (int n = 0; n < 4; n++)
+				level.blocksOnLevel[n] = new GameObject("y_0_z_" + n / 2 + "_x_" + n % 2 + "_" + types[n] + "_" + n);
+			Assert.Equal(pairs, level.countFreePair());
+		}
+	}
+}
