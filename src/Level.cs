@@ -63,7 +63,7 @@ public class Level : MonoBehaviour
 		if (LevelType == LevelTypes.Dualside)
 		{
 			GameSettings.CurrentState.gui_switcher2 = false;
-			StaticSettingsForMap.SelectedDualLevelFile = "d" + LevelName;
+			StaticSettingsForMap.SelectedDualLevelFile = "d" + (LevelName + 1);
 			// LevelName must be a valid index into DualLevels, or this throws before the scene
 			// loads.
 			StaticSettingsForMap.size = GameSettings.CurrentState.levels.DualLevels[LevelName].size;
@@ -72,7 +72,7 @@ public class Level : MonoBehaviour
 		if (LevelType == LevelTypes.Singleside)
 		{
 			GameSettings.CurrentState.gui_switcher2  = true;
-			StaticSettingsForMap.SelectedSingleLevelFile = "s" + LevelName;
+			StaticSettingsForMap.SelectedSingleLevelFile = "s" + (LevelName + 1);
 			StaticSettingsForMap.size = GameSettings.CurrentState.levels.SingleLevels[LevelName].size;
 		}
 			// Both types load the same scene. Static fields keep their values across scene loads,

@@ -68,13 +68,13 @@ public class winOnMapMessage : MonoBehaviour {
                     if (StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].Type == LevelTypes.Dualside)
                     {
                         GameSettings.CurrentState.gui_switcher2 = false;//dual
-                        StaticSettingsForMap.SelectedDualLevelFile = "d" + StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].LevelName;
+                        StaticSettingsForMap.SelectedDualLevelFile = "d" + (StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].LevelName + 1);
                         StaticSettingsForMap.size = StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].size;
                     }
                     if(StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].Type == LevelTypes.Singleside)
                     {
                         GameSettings.CurrentState.gui_switcher2 = true;//single
-                        StaticSettingsForMap.SelectedSingleLevelFile = "s" + StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].LevelName;
+                        StaticSettingsForMap.SelectedSingleLevelFile = "s" + (StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].LevelName + 1);
                         StaticSettingsForMap.size = StaticSettingsForMap.MapLevelsArr[StaticSettingsForMap.CurrentLevelNumber - 1].size;     
                     }
                     Application.LoadLevel("dualSideGame");

@@ -1,7 +1,9 @@
 // A stand-in for the scenes and prefabs made in Unity's editor (no .unity files): each scene is a
 // builder that makes the objects the scripts find, with their public fields wired, and blank art.
 using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -13,6 +15,7 @@ public static class Scenes
 		Engine.Register("mainmenu", MainMenu);
 		Engine.Register("newGame", NewGame);
 		Engine.Register("dualSideGame", DualSideGame);
+		Engine.Register("Map", Map);
 		for (int i = 1; i <= 39; i++)
 		{
 			string type = i.ToString();
@@ -214,5 +217,36 @@ public static class Scenes
 			Button("messageNextButton", script.NextLevelButton, 0, 0, 0, DialogButton);
 			return root;
 		});
+	}
+
+	static void Map()
+	{
+		MenuCamera();
+		Sound("ButtonClickSound");
+		GameObject loading = Off(Make("Loading", null, 0, 0, -1));
+		GameObject content = Make("Content", null, 0, 0, 0, typeof(RectTransform));
+		GameObject map = Make("Map", content, -3, 0, 0, typeof(RectTransform), typeof(InitLevelsForMap), typeof(MapLevelManager));
+		GameObject back = Button("MapBackButton", content, -2.2f, 4.3f, 0, new Vector3(1.2f, 0.6f, 0.2f),
+			typeof(RectTransform), typeof(Animation), typeof(MapBackButton), typeof(Button));
+		back.GetComponent<Button>().onClick = back.GetComponent<MapBackButton>().GoToMainMenu;
+
+		var stages = new[] { (LevelTypes.Singleside, 0, MapSkins.Outside), (LevelTypes.Dualside, 0, MapSkins.Inside),
+			(LevelTypes.Dualside, 1, MapSkins.Outside), (LevelTypes.Singleside, 2, MapSkins.Inside) };
+		map.GetComponent<MapLevelManager>().MapLevels = stages.Select((stage, i) =>
+		{
+			GameObject button = Button("Level" + (i + 1), map, 1.5f + i % 2 * 3, i * 1.8f - 3, 0, new Vector3(1.6f, 1.6f, 0.2f),
+				typeof(RectTransform), typeof(Level), typeof(Button));
+			button.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			Level level = button.GetComponent<Level>();
+			(level.LevelType, level.LevelName, level.MapSkin) = stage;
+			level.Loading = loading;
+			level.Map = map;
+			level.LevelClosed = Make("LevelClosed", button, 0, 0, 0, typeof(RectTransform));
+			level.LevelOpened = Off(Make("LevelOpened", button, 0, 0, 0, typeof(RectTransform)));
+			level.LevelCompleted = Off(Make("LevelCompleted", button, 0, 0, 0, typeof(RectTransform)));
+			level.Text = Make("Text", button, 0, 0, 0, typeof(RectTransform), typeof(Text));
+			button.GetComponent<Button>().onClick = level.StartLevel;
+			return button;
+		}).ToArray();
 	}
 }
