@@ -6,55 +6,15 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>From the picker, the level that many steps right in that list, on a deal of that seed.</summary>
-	public static void ToGame(bool single, int right, int seed)
-	{
-		PickerTests.ToPicker();
-		if (single)
-		{
-			Player.Tap("gui_switcher2");
-			Player.Wait(0.5f);
-		}
-		for (int i = 0; i < right; i++)
-		{
-			Player.Tap("gui_arrow_right");
-			Player.Wait(1.5f);
-		}
-		UnityEngine.Random.seed = seed;
-		Player.Tap("gui_pushGameButton");
-		Player.Wait(0.5f);
-	}
-
-	public static GameObject[] Tiles() { return GameObject.FindGameObjectsWithTag("block"); }
-	public static int Layer(GameObject tile) { return int.Parse(tile.name.Split('_')[1]); }
-	public static int Type(GameObject tile) { return int.Parse(tile.name.Split('_')[6]); }
-	public static bool Marked(GameObject tile) { return tile.transform.FindChild("mark") != null; }
-
-	/// <summary>Two marked tiles of one type on that layer.</summary>
-	public static GameObject[] Pair(int layer)
-	{
-		return Tiles().Where(t => Marked(t) && Layer(t) == layer).GroupBy(Type).First(g => g.Count() > 1).Take(2).ToArray();
-	}
-
-	/// <summary>Taps every pair of a one-layer level away.</summary>
-	public static void Clear()
-	{
-		while (Tiles().Length > 0)
-		{
-			foreach (GameObject tile in Pair(0)) Player.Tap(tile.name);
-			Player.Wait(0.6f);
-		}
-	}
-
 	[Fact]
 	public void TheMiddleLevelIsBuiltWithPairedTilesMarkedFreeTilesAndCounters()
 	{
-		ToGame(false, 0, 1);
+		Play.ToGame(false, 0, 1);
 		Assert.Equal("dualSideGame", Engine.scene);
-		Assert.Equal(34, Tiles().Length);
-		Assert.All(Tiles().GroupBy(Type), g => Assert.Equal(0, g.Count() % 2));
-		Assert.Equal(12, Tiles().Count(Marked));
-		Assert.True(Tiles().Where(t => Marked(t) && Layer(t) == 1).Count() == 0);
+		Assert.Equal(34, Play.Tiles().Length);
+		Assert.All(Play.Tiles().GroupBy(Play.Type), g => Assert.Equal(0, g.Count() % 2));
+		Assert.Equal(12, Play.Tiles().Count(Play.Marked));
+		Assert.True(Play.Tiles().Where(t => Play.Marked(t) && Play.Layer(t) == 1).Count() == 0);
 		Assert.NotEqual("0", Play.Text("freePairText"));
 		Assert.Equal("34", Play.Text("blockCountText"));
 		Assert.Equal("3", Play.Text("shuffleCountText"));
@@ -66,7 +26,7 @@ public class GameTests
 	[Fact]
 	public void TheNightSkinPicksItsSkyAndLights()
 	{
-		PickerTests.ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_switcher1");
 		Player.Tap("gui_pushGameButton");
 		Player.Wait(0.5f);
@@ -78,9 +38,9 @@ public class GameTests
 	[Fact]
 	public void TapsSelectFreeTilesMoveTheSelectionIgnoreCoveredTilesAndRemovePairs()
 	{
-		ToGame(false, 0, 1);
-		GameObject[] pair = Pair(2);
-		GameObject other = Tiles().First(t => Marked(t) && Layer(t) == 2 && Type(t) != Type(pair[0]));
+		Play.ToGame(false, 0, 1);
+		GameObject[] pair = Play.Pair(2);
+		GameObject other = Play.Tiles().First(t => Play.Marked(t) && Play.Layer(t) == 2 && Play.Type(t) != Play.Type(pair[0]));
 		Player.Tap(other.name);
 		Assert.NotNull(other.transform.FindChild("select"));
 		Player.Tap(pair[0].name);
@@ -88,7 +48,7 @@ public class GameTests
 		Assert.NotNull(pair[0].transform.FindChild("select"));
 
 		// the uncovered rim of a corner tile of the middle layer, under the top layer
-		GameObject covered = Tiles().First(t => t.name.StartsWith("y_1_z_0_x_0_"));
+		GameObject covered = Play.Tiles().First(t => t.name.StartsWith("y_1_z_0_x_0_"));
 		Player.Tap(covered.transform.position + new Vector3(-0.3f, 0, 0.4f));
 		Assert.Null(covered.transform.FindChild("select"));
 		Assert.Equal("34", Play.Text("blockCountText"));
@@ -99,23 +59,23 @@ public class GameTests
 		Assert.True(pair[1].transform.localScale.x < 1);
 		Assert.Equal("32", Play.Text("blockCountText"));
 		Player.Wait(0.5f);
-		Assert.Equal(32, Tiles().Length);
-		Assert.DoesNotContain(pair[0], Tiles());
+		Assert.Equal(32, Play.Tiles().Length);
+		Assert.DoesNotContain(pair[0], Play.Tiles());
 	}
 
 	[Fact]
 	public void ADoubleSideLevelHintsTheSwipeAndTurnsToTilesFreeFromTheBack()
 	{
-		ToGame(false, 0, 1);
+		Play.ToGame(false, 0, 1);
 		Assert.NotNull(GameObject.Find("Gestures"));
 		Player.Swipe(-200);
 		Assert.Null(GameObject.Find("Gestures"));
 		Assert.Equal(180, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
-		foreach (GameObject tile in Pair(0)) Player.Tap(tile.name);
+		foreach (GameObject tile in Play.Pair(0)) Player.Tap(tile.name);
 		Player.Wait(0.6f);
-		Assert.Equal(32, Tiles().Length);
+		Assert.Equal(32, Play.Tiles().Length);
 
-		ToGame(true, 0, 1);
+		Play.ToGame(true, 0, 1);
 		Assert.Null(GameObject.Find("Gestures"));
 		Player.Swipe(200);
 		Assert.Equal(0, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
@@ -124,15 +84,15 @@ public class GameTests
 	[Fact]
 	public void ShuffleDealsTheRemainingTilesAgainThreeTimesAtMost()
 	{
-		ToGame(false, 0, 1);
+		Play.ToGame(false, 0, 1);
 		for (int left = 2; left >= -1; left--)
 		{
-			string[] before = Tiles().Select(t => t.name).ToArray();
+			string[] before = Play.Tiles().Select(t => t.name).ToArray();
 			Player.Tap("shuffle_button");
 			Player.Wait(0.2f);
 			Assert.Equal(System.Math.Max(left, 0).ToString(), Play.Text("shuffleCountText"));
-			Assert.Equal(left >= 0, !before.SequenceEqual(Tiles().Select(t => t.name)));
-			Assert.Equal(34, Tiles().Length);
+			Assert.Equal(left >= 0, !before.SequenceEqual(Play.Tiles().Select(t => t.name)));
+			Assert.Equal(34, Play.Tiles().Length);
 			Assert.NotEqual("0", Play.Text("freePairText"));
 		}
 	}
@@ -140,10 +100,10 @@ public class GameTests
 	[Fact]
 	public void HelpSpinsAFreePairTurningThePyramidToItFirst()
 	{
-		ToGame(false, 0, 5);
-		int top = Tiles().Where(Marked).GroupBy(Type).Where(g => g.Count() > 1).Max(g => g.Key);
-		GameObject[] pair = Tiles().Where(t => Marked(t) && Type(t) == top).ToArray();
-		Assert.All(pair, t => Assert.Equal(0, Layer(t)));
+		Play.ToGame(false, 0, 5);
+		int top = Play.Tiles().Where(Play.Marked).GroupBy(Play.Type).Where(g => g.Count() > 1).Max(g => g.Key);
+		GameObject[] pair = Play.Tiles().Where(t => Play.Marked(t) && Play.Type(t) == top).ToArray();
+		Assert.All(pair, t => Assert.Equal(0, Play.Layer(t)));
 		Player.Tap("help_button");
 		Assert.Equal(180, GameObject.Find("LevelContainer").transform.localEulerAngles.z);
 		Assert.Null(pair[0].GetComponent<showPair>());
@@ -154,7 +114,7 @@ public class GameTests
 	[Fact]
 	public void TheMenuButtonAndEscapeAskBeforeLeavingToThePicker()
 	{
-		ToGame(false, 0, 1);
+		Play.ToGame(false, 0, 1);
 		Player.Tap("menu_button");
 		Player.Wait(0.1f);
 		Assert.Equal(Localization.GetString("exitToMenu"), Play.Text("headerText"));
@@ -168,14 +128,14 @@ public class GameTests
 	[Fact]
 	public void ClearingEveryTileWinsMarksTheLevelSolvedAndOffersAnotherGo()
 	{
-		ToGame(true, 0, 1);
-		Clear();
+		Play.ToGame(true, 0, 1);
+		Play.Clear();
 		Assert.NotNull(GameObject.Find("youWinMessage(Clone)"));
 		Assert.StartsWith(Localization.GetString("pyramidSolvedFor") + " 00:00:0", Play.Text("timeTextOutput"));
 		Player.Tap("messageOkButton");
 		Assert.Equal("dualSideGame", Engine.scene);
-		Assert.Equal(4, Tiles().Length);
-		Clear();
+		Assert.Equal(4, Play.Tiles().Length);
+		Play.Clear();
 		Player.Tap("messageNoButton");
 		Assert.Equal("newGame", Engine.scene);
 		Player.Wait(0.1f);
@@ -185,16 +145,16 @@ public class GameTests
 	[Fact]
 	public void OneFreeTileLeftLosesAndTheDialogOffersAnotherGo()
 	{
-		ToGame(true, 2, 1);
-		GameObject[] ends = Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray();
-		Assert.Equal(Type(ends[0]), Type(ends[1]));
+		Play.ToGame(true, 2, 1);
+		GameObject[] ends = Play.Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray();
+		Assert.Equal(Play.Type(ends[0]), Play.Type(ends[1]));
 		foreach (GameObject tile in ends) Player.Tap(tile.name);
 		Player.Wait(0.1f);
 		Assert.NotNull(GameObject.Find("youLooseMessage(Clone)"));
 		UnityEngine.Random.seed = 1;
 		Player.Tap("messageOkButton");
 		Assert.Equal(2, Play.Events.FindAll(e => e == "scene dualSideGame").Count);
-		foreach (GameObject tile in Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray()) Player.Tap(tile.name);
+		foreach (GameObject tile in Play.Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray()) Player.Tap(tile.name);
 		Player.Wait(0.1f);
 		Player.Tap("messageNoButton");
 		Assert.Equal("newGame", Engine.scene);

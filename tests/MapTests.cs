@@ -17,7 +17,7 @@ public class MapTests
 
 	static void TapTower(params string[] cells)
 	{
-		foreach (string cell in cells) Player.Tap(GameTests.Tiles().First(t => t.name.StartsWith(cell)).name);
+		foreach (string cell in cells) Player.Tap(Play.Tiles().First(t => t.name.StartsWith(cell)).name);
 		Player.Wait(0.6f);
 	}
 
@@ -45,7 +45,7 @@ public class MapTests
 		Player.Tap("Level3");
 		Assert.Equal("dualSideGame", Engine.scene);
 		Player.Wait(0.1f);
-		Assert.Equal(12, GameTests.Tiles().Length);
+		Assert.Equal(12, Play.Tiles().Length);
 		Assert.Equal(GameSettings.CurrentState.levels.DualLevels[1].size, GameObject.Find("pyramid").transform.localScale.x);
 		Assert.NotNull(GameObject.Find("Gestures"));
 		Assert.Equal("texture", GameObject.Find("skyBox").renderer.material.mainTexture.name);
@@ -57,17 +57,17 @@ public class MapTests
 		ToMap();
 		Player.Tap("Level1");
 		Player.Wait(0.1f);
-		GameTests.Clear();
+		Play.Clear();
 		Assert.NotNull(GameObject.Find("winOnMapMessage(Clone)"));
 		Assert.StartsWith(Syladex.Localization.GetString("pyramidSolvedFor") + " 00:00:0", Play.Text("timeTextOutput"));
 		Assert.Equal(1, PlayerPrefs.GetInt("CompletedLevels"));
 		Player.Tap("messageReplayButton");
 		Player.Wait(0.1f);
-		Assert.Equal(4, GameTests.Tiles().Length);
-		GameTests.Clear();
+		Assert.Equal(4, Play.Tiles().Length);
+		Play.Clear();
 		Player.Tap("messageNextButton");
 		Player.Wait(0.1f);
-		Assert.Equal(34, GameTests.Tiles().Length);
+		Assert.Equal(34, Play.Tiles().Length);
 		Assert.Equal("texture2", GameObject.Find("skyBox").renderer.material.mainTexture.name);
 	}
 

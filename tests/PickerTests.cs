@@ -5,14 +5,6 @@ using Xunit;
 
 public class PickerTests
 {
-	public static string ToPicker(string data = null)
-	{
-		data = Play.ToMenu(data);
-		Player.Tap("mainmenu_playbutton2");
-		Player.Wait(0.5f);
-		return data;
-	}
-
 	static int Tiles(string container)
 	{
 		return GameObject.Find(container).transform.FindChild("LevelContainer").childCount;
@@ -21,7 +13,7 @@ public class PickerTests
 	[Fact]
 	public void ThePickerShowsThreePreviewsTheFirstLabelAndItsTexts()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Assert.Equal("newGame", Engine.scene);
 		Assert.Equal(12, Tiles("LeftContainer"));
 		Assert.Equal(34, Tiles("CentralContainer"));
@@ -36,7 +28,7 @@ public class PickerTests
 	[Fact]
 	public void ArrowsKeysAndSwipesOnTheZoneTurnTheCarouselBothWaysAndWrap()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_arrow_right");
 		Player.Wait(1.5f);
 		Assert.Equal("2 / 2", Play.Text("CurrentLevelNumberMesh"));
@@ -74,7 +66,7 @@ public class PickerTests
 	[Fact]
 	public void TheSkinSwitchSavesTheSkin()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_switcher1");
 		Assert.Equal(Localization.GetString("summerNignt"), Play.Text("skinNameText"));
 		CurrentState.gui_switcher1 = false;
@@ -85,7 +77,7 @@ public class PickerTests
 	[Fact]
 	public void TheModeSwitchReopensThePickerOnTheOtherList()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_switcher2");
 		Player.Wait(0.5f);
 		Assert.Equal(2, Play.Events.FindAll(e => e == "scene newGame").Count);
@@ -97,7 +89,7 @@ public class PickerTests
 	[Fact]
 	public void ASolvedLevelShowsItsCheckInTheMiddle()
 	{
-		string data = ToPicker();
+		string data = Play.ToPicker();
 		CurrentState.levels.DualLevels[1].solved = true;
 		CurrentState.editor.SaveSettingsToDisk();
 		Player.Key(KeyCode.Escape);
@@ -112,19 +104,19 @@ public class PickerTests
 	[Fact]
 	public void PlayStartsTheLevelInTheMiddle()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_arrow_right");
 		Player.Wait(1.5f);
 		Player.Tap("gui_pushGameButton");
 		Player.Wait(0.5f);
 		Assert.Equal("dualSideGame", Engine.scene);
-		Assert.Equal(12, GameTests.Tiles().Length);
+		Assert.Equal(12, Play.Tiles().Length);
 	}
 
 	[Fact]
 	public void BackAndEscapeLeadToTheMainMenu()
 	{
-		ToPicker();
+		Play.ToPicker();
 		Player.Tap("gui_pushBackButton");
 		Player.Wait(0.4f);
 		Assert.Equal("mainmenu", Engine.scene);
@@ -137,7 +129,7 @@ public class PickerTests
 	[Fact]
 	public void TheLevelSkinAndModePickedStayAfterGoingBackAndAfterANewStart()
 	{
-		string data = ToPicker();
+		string data = Play.ToPicker();
 		Player.Tap("gui_switcher1");
 		Player.Tap("gui_switcher2");
 		Player.Wait(0.5f);
@@ -149,7 +141,7 @@ public class PickerTests
 		Assert.Equal("2 / 3", Play.Text("CurrentLevelNumberMesh"));
 
 		PlayerPrefs.SetInt("GameLaunch", 6); // past the rate prompt of the third start
-		ToPicker(data);
+		Play.ToPicker(data);
 		Assert.Equal("2 / 3", Play.Text("CurrentLevelNumberMesh"));
 		Assert.Equal(Localization.GetString("summerNignt"), Play.Text("skinNameText"));
 		Assert.Equal(Localization.GetString("singleSide"), Play.Text("gameModeText"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameSettings;
 using UnityEngine;
 
@@ -40,4 +41,53 @@ public static class Play
 	}
 
 	public static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+	/// <summary>From a new start, the level picker.</summary>
+	public static string ToPicker(string data = null)
+	{
+		data = ToMenu(data);
+		Player.Tap("mainmenu_playbutton2");
+		Player.Wait(0.5f);
+		return data;
+	}
+
+	/// <summary>From the picker, the level that many steps right in that list, on a deal of that seed.</summary>
+	public static void ToGame(bool single, int right, int seed)
+	{
+		ToPicker();
+		if (single)
+		{
+			Player.Tap("gui_switcher2");
+			Player.Wait(0.5f);
+		}
+		for (int i = 0; i < right; i++)
+		{
+			Player.Tap("gui_arrow_right");
+			Player.Wait(1.5f);
+		}
+		UnityEngine.Random.seed = seed;
+		Player.Tap("gui_pushGameButton");
+		Player.Wait(0.5f);
+	}
+
+	public static GameObject[] Tiles() { return GameObject.FindGameObjectsWithTag("block"); }
+	public static int Layer(GameObject tile) { return int.Parse(tile.name.Split('_')[1]); }
+	public static int Type(GameObject tile) { return int.Parse(tile.name.Split('_')[6]); }
+	public static bool Marked(GameObject tile) { return tile.transform.FindChild("mark") != null; }
+
+	/// <summary>Two marked tiles of one type on that layer.</summary>
+	public static GameObject[] Pair(int layer)
+	{
+		return Tiles().Where(t => Marked(t) && Layer(t) == layer).GroupBy(Type).First(g => g.Count() > 1).Take(2).ToArray();
+	}
+
+	/// <summary>Taps every pair of a one-layer level away.</summary>
+	public static void Clear()
+	{
+		while (Tiles().Length > 0)
+		{
+			foreach (GameObject tile in Pair(0)) Player.Tap(tile.name);
+			Player.Wait(0.6f);
+		}
+	}
 }

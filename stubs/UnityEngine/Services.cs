@@ -8,9 +8,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, LeftArrow, RightArrow }
+    public enum KeyCode { Escape, LeftArrow, RightArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
@@ -51,7 +51,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.frameTime; } }
-        public static float time { get { return Engine.time; } }
         public static float timeSinceLevelLoad { get { return Engine.time - Engine.levelStart; } }
     }
 
@@ -60,7 +59,7 @@ namespace UnityEngine
         public static void Log(object message) { Engine.Print("log " + message); }
     }
 
-    public enum SystemLanguage { English, Russian, Unknown }
+    public enum SystemLanguage { English, Russian }
 
     public static class Application
     {
