@@ -53,7 +53,7 @@ namespace UnityEngine
             loading++;
             try { scenes[name](); }
             finally { loading--; }
-            foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) Awaken(g);
+            foreach (GameObject g in roots) Awaken(g);
         }
 
         /// <summary>(host) One frame: Start where due, Update, due coroutines, due destroys, a pending load.</summary>
