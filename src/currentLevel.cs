@@ -615,10 +615,10 @@ public class currentLevel {
 	/// Перемешивание массива парных картинок
 	///
 	private static void RandomizeArray(int[] arr){
-		// Each element is swapped with one at a lower index chosen by Range(0, i), which excludes
-		// i.
+		// Each element is swapped with one at an index up to its own; Range excludes its maximum,
+		// hence i + 1.
 		for (int i = arr.Length - 1; i > 0; i--){
-			int r = UnityEngine.Random.Range(0, i);
+			int r = UnityEngine.Random.Range(0, i + 1);
 			int tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;

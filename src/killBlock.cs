@@ -20,13 +20,13 @@ public class killBlock : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Shrinks by a fixed 0.15 per frame regardless of frame time. Only x is checked, e.g. from
-		// scale 1 it stops after seven frames at -0.05.
+		// Shrinks by a fixed 0.15 per frame regardless of frame time, down to zero; only x is
+		// checked.
 		if(transform.localScale.x >= 0.01f)
 		{
-			x -= speed;
-			y -= speed;
-			z -= speed;
+			x = Mathf.Max(x - speed, 0f);
+			y = Mathf.Max(y - speed, 0f);
+			z = Mathf.Max(z - speed, 0f);
 			
 			transform.Rotate(0.5f, 0.5f, 0.5f);
 			transform.localScale = new Vector3(x, y, z);

@@ -288,14 +288,13 @@ public class showLevel {
     }
 
     /// <summary>
-    /// Random.Range(0, i) excludes i, so an element never stays in place on its own step; this is
-    /// not a uniform shuffle.
+    /// Random.Range excludes its maximum, hence i + 1, so an element may also stay in place.
     /// </summary>
     static void RandomizeArray(int[] arr)
     {
         for (int i = arr.Length - 1; i > 0; i--)
         {
-            int rnd = Random.Range(0, i);
+            int rnd = Random.Range(0, i + 1);
             int temp = arr[i];
             arr[i] = arr[rnd];
             arr[rnd] = temp;

@@ -145,13 +145,13 @@ public class GameTests
 	[Fact]
 	public void OneFreeTileLeftLosesAndTheDialogOffersAnotherGo()
 	{
-		Play.ToGame(true, 2, 1);
+		Play.ToGame(true, 2, 5);
 		GameObject[] ends = Play.Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray();
 		Assert.Equal(Play.Type(ends[0]), Play.Type(ends[1]));
 		foreach (GameObject tile in ends) Player.Tap(tile.name);
 		Player.Wait(0.1f);
 		Assert.NotNull(GameObject.Find("youLooseMessage(Clone)"));
-		UnityEngine.Random.seed = 1;
+		UnityEngine.Random.seed = 5;
 		Player.Tap("messageOkButton");
 		Assert.Equal(2, Play.Events.FindAll(e => e == "scene dualSideGame").Count);
 		foreach (GameObject tile in Play.Tiles().Where(t => t.name.StartsWith("y_0_z_0_x_0_") || t.name.StartsWith("y_0_z_0_x_2_")).ToArray()) Player.Tap(tile.name);

@@ -76,7 +76,7 @@ public class MapTests
 	{
 		ToMap();
 		GameObject.Find("Map").GetComponent<RectTransform>().anchoredPosition = new Vector2(-3, 2); // the player scrolls
-		UnityEngine.Random.seed = 2;
+		UnityEngine.Random.seed = 6;
 		Player.Tap("Level4");
 		Player.Wait(0.1f);
 		TapTower("y_0_z_0_x_2_", "y_1_z_0_x_1_");
@@ -99,7 +99,7 @@ public class MapTests
 		Assert.Equal("Map", Engine.scene);
 
 		Player.Wait(0.1f);
-		UnityEngine.Random.seed = 1;
+		UnityEngine.Random.seed = 5;
 		Player.Tap("Level4");
 		Player.Wait(0.1f);
 		TapTower("y_0_z_0_x_0_", "y_0_z_0_x_2_");
