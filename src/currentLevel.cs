@@ -111,7 +111,7 @@ public class currentLevel {
 		// Количество слоев
 		LayerCount = 	int.Parse(levelRows[1]); 
 		// Высчитываем позицию по y для последнего слоя
-		LevelSizeY = ((ySize + ySpace) * (float) LayerCount - ySpace) / 2f;
+		LevelSizeY = ((ySize + ySpace) * LayerCount - ySpace) / 2f;
 
 		LayerZ = 		new int[LayerCount];
 		LayerX = 		new int[LayerCount];
@@ -159,8 +159,8 @@ public class currentLevel {
 		
 		// These are half-extents of the widest layer, used to centre the grid. For example,
 		// MaxLayerX = 4 gives (0.670 * 4 - 0.001) / 2 = 1.3395.
-		LevelSizeZ = ((zSize + zSpace) * (float) MaxLayerZ - zSpace) / 2f; 
-		LevelSizeX = ((xSize + xSpace) * (float) MaxLayerX - xSpace) / 2f;
+		LevelSizeZ = ((zSize + zSpace) * MaxLayerZ - zSpace) / 2f; 
+		LevelSizeX = ((xSize + xSpace) * MaxLayerX - xSpace) / 2f;
 		
 	}
 	
@@ -293,7 +293,7 @@ public class currentLevel {
 					if (LevelMatrix[layer][z, x] == 1){
 						
 						// Выбираем случайный блок из массива
-						blocksOnLevel[n-1] = UnityEngine.Object.Instantiate(availableBlocks[blockType[n-1]] as GameObject, new Vector3(dX, dY, dZ), Quaternion.identity) as GameObject;
+						blocksOnLevel[n-1] = UnityEngine.Object.Instantiate(availableBlocks[blockType[n-1]], new Vector3(dX, dY, dZ), Quaternion.identity) as GameObject;
 
 						blocksOnLevel[n-1].transform.parent = LevelContainer.transform;
 
@@ -663,7 +663,7 @@ public class currentLevel {
 
 					// Если нет таргета - ставим
 					if (!g.transform.FindChild("mark")){
-						GameObject tmp2 = UnityEngine.Object.Instantiate(mark as GameObject, g.transform.position, Quaternion.identity) as GameObject;
+						GameObject tmp2 = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
 						// The mark's scale is multiplied by localSize so that it matches the
 						// scaled pyramid.
 						tmp2.transform.localScale = new Vector3(tmp2.transform.localScale.x * localSize, tmp2.transform.localScale.y * localSize , tmp2.transform.localScale.z * localSize); 
@@ -689,7 +689,7 @@ public class currentLevel {
 				
 				// Если нет таргета - ставим
 				if (!g.transform.FindChild("mark")){
-					GameObject tmp2 = UnityEngine.Object.Instantiate(mark as GameObject, g.transform.position, Quaternion.identity) as GameObject;
+					GameObject tmp2 = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
 					tmp2.transform.localScale = new Vector3(tmp2.transform.localScale.x * localSize, tmp2.transform.localScale.y * localSize , tmp2.transform.localScale.z * localSize); 
 					tmp2.transform.parent = g.transform;
 					tmp2.name = "mark";

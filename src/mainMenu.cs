@@ -32,7 +32,7 @@ public class mainMenu : MonoBehaviour {
 		AllPyramidsText.text = Syladex.Localization.GetString("allpyramid");
 		if (Syladex.Localization.DetectLanguage() == "Russian")
 		{ LogoRU.SetActive(true); } else { LogoEN.SetActive(true); }
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		myCamera = FindObjectOfType(typeof(Camera)) as Camera;
 		mainmenu_playbutton = GameObject.Find("mainmenu_playbutton");
 		mainmenu_playbutton2 = GameObject.Find("mainmenu_playbutton2");

@@ -254,11 +254,11 @@ public class showLevel {
         //set level scale and rotation by game type
         if (LevelType == "dual")
         {
-            localSize = GameSettings.CurrentState.levels.DualLevels[LevelNumber].size * 1.0f;
+            localSize = GameSettings.CurrentState.levels.DualLevels[LevelNumber].size;
         }
         if (LevelType == "single")
         {
-            localSize = GameSettings.CurrentState.levels.SingleLevels[LevelNumber].size * 1.0f;
+            localSize = GameSettings.CurrentState.levels.SingleLevels[LevelNumber].size;
         }
         // 0.7 is a base scale multiplied by the per-level size from settings. If LevelType matches
         // neither value, localSize keeps its previous value.

@@ -29,7 +29,7 @@ public class startNewGame : MonoBehaviour
 		StaticSettingsForMap.MapGame = false;
 		if (PlayerPrefs.GetInt("Sound") == 1)
 		{ StartNewGameSound.audio.Play(); }
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		myCamera = FindObjectOfType (typeof(Camera)) as Camera;
 		gui_switcher1 = GameObject.Find ("gui_switcher1");
 		gui_switcher2 = GameObject.Find ("gui_switcher2");
