@@ -229,8 +229,7 @@ public class showLevel {
                     {
                         // The counter runs in the same layer, row and column order as blocksCount
                         // was counted in, so it stays within blocksOnLevel.
-                        GameObject go = Object.Instantiate(blocks[blocksIndex[counter]], new Vector3(positionX, positionY, positionZ), Quaternion.identity) as GameObject;
-                        blocksOnLevel[counter] = go;
+                        blocksOnLevel[counter] = Object.Instantiate(blocks[blocksIndex[counter]], new Vector3(positionX, positionY, positionZ), Quaternion.identity) as GameObject;
                         blocksOnLevel[counter].transform.parent = LevelContainer.transform;
                         blocksOnLevel[counter].name = "y_" + LayerIndex + "_z_" + z + "_x_" +
                                         x + "_" + blocksIndex[counter] + "_" + counter;

@@ -52,8 +52,7 @@ namespace GameSettings
             MemoryStream ms = new MemoryStream();
             binF.Serialize(ms, data);
             
-            byte[] mased = ms.ToArray();
-            return mased;
+            return ms.ToArray();
         }
         
         public FormattedSetting BytesToSettings(byte[] data)
