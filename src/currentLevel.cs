@@ -663,12 +663,12 @@ public class currentLevel {
 
 					// Если нет таргета - ставим
 					if (!g.transform.FindChild("mark")){
-						GameObject tmp2 = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
+						GameObject clone = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
 						// The mark's scale is multiplied by localSize so that it matches the
 						// scaled pyramid.
-						tmp2.transform.localScale = new Vector3(tmp2.transform.localScale.x * localSize, tmp2.transform.localScale.y * localSize , tmp2.transform.localScale.z * localSize); 
-						tmp2.transform.parent = g.transform;
-						tmp2.name = "mark";
+						clone.transform.localScale = new Vector3(clone.transform.localScale.x * localSize, clone.transform.localScale.y * localSize , clone.transform.localScale.z * localSize); 
+						clone.transform.parent = g.transform;
+						clone.name = "mark";
 						
 					}
 				}
@@ -689,10 +689,10 @@ public class currentLevel {
 				
 				// Если нет таргета - ставим
 				if (!g.transform.FindChild("mark")){
-					GameObject tmp2 = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
-					tmp2.transform.localScale = new Vector3(tmp2.transform.localScale.x * localSize, tmp2.transform.localScale.y * localSize , tmp2.transform.localScale.z * localSize); 
-					tmp2.transform.parent = g.transform;
-					tmp2.name = "mark";
+					GameObject clone = UnityEngine.Object.Instantiate(mark, g.transform.position, Quaternion.identity) as GameObject;
+					clone.transform.localScale = new Vector3(clone.transform.localScale.x * localSize, clone.transform.localScale.y * localSize , clone.transform.localScale.z * localSize); 
+					clone.transform.parent = g.transform;
+					clone.name = "mark";
 					
 				}
 				}	

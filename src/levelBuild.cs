@@ -395,18 +395,18 @@ public class levelBuild : MonoBehaviour
 
 	void tapBlock(GameObject tapedBlock)
 	{
-		// Block names are split on underscores. Field 1 is z, 3 is x, 5 is the id passed to the
-		// level checks, 6 is the matching type and 7 is the index into blocksOnLevel. For example,
-		// "b_2_c_4_d_7_3_15" gives z=2, x=4, id=7, type=3 and index 15.
+		// Block names are split on underscores. Field 1 is the layer y, 3 is z, 5 is x, 6 is the
+		// tile type and 7 is the index into blocksOnLevel. For example, "y_2_z_4_x_7_3_15" gives
+		// y=2, z=4, x=7, type 3 and index 15.
 		string[] tempTapedBlockName = tapedBlock.name.Split("_".ToCharArray());
-		int blockID = int.Parse(tempTapedBlockName[5]);
+		int x = int.Parse(tempTapedBlockName[5]);
 
-		int z = int.Parse(tempTapedBlockName[1]);
-		int x = int.Parse(tempTapedBlockName[3]);
-		int y = int.Parse(tempTapedBlockName[6]);
+		int y = int.Parse(tempTapedBlockName[1]);
+		int z = int.Parse(tempTapedBlockName[3]);
+		int id = int.Parse(tempTapedBlockName[6]);
 		int blockNumberInArray = int.Parse(tempTapedBlockName[7]);
 
-		if(LoadedLevel.checkRemovePossibility(blockID, z, x))
+		if(LoadedLevel.checkRemovePossibility(x, y, z))
 		{
 			if(countOfSelection == 0)
 			{
@@ -415,8 +415,8 @@ public class levelBuild : MonoBehaviour
 					BlockSelectSound.audio.Play();
 				}
 				selectedBlocksNumbers[0] = blockNumberInArray;
-				selectedBlocksIDs[0] = y;
-				selectedBlocksCoords[0] = new int[] {blockID, z, x};
+				selectedBlocksIDs[0] = id;
+				selectedBlocksCoords[0] = new int[] {x, y, z};
 				countOfSelection = 1;
 				drawSelection(blockNumberInArray);
 			}
@@ -426,7 +426,7 @@ public class levelBuild : MonoBehaviour
 				{
 					// A tapped block of a different type replaces the first selection instead of
 					// being rejected. Its highlight moves to the new block.
-					if(y != selectedBlocksIDs[0])
+					if(id != selectedBlocksIDs[0])
 					{
 						if(PlayerPrefs.GetInt("Sound") == 1)
 						{
@@ -434,14 +434,14 @@ public class levelBuild : MonoBehaviour
 						}
 						undrawSelection(selectedBlocksNumbers[0]);
 						selectedBlocksNumbers[0] = blockNumberInArray;
-						selectedBlocksIDs[0] = y;
+						selectedBlocksIDs[0] = id;
 						drawSelection(blockNumberInArray);
 
-						selectedBlocksCoords[0] = new int[] {blockID, z, x};
+						selectedBlocksCoords[0] = new int[] {x, y, z};
 					}
 					// The second block must have the same type but a different array index.
 					// Tapping the already selected block again does nothing.
-					if((y == selectedBlocksIDs[0])&&(blockNumberInArray != selectedBlocksNumbers[0]))
+					if((id == selectedBlocksIDs[0])&&(blockNumberInArray != selectedBlocksNumbers[0]))
 					{
 						if(PlayerPrefs.GetInt("Sound") == 1)
 						{
@@ -449,8 +449,8 @@ public class levelBuild : MonoBehaviour
 						}
 						countOfSelection = 2;
 						selectedBlocksNumbers[1] = blockNumberInArray;
-						selectedBlocksIDs[1] = y;
-						selectedBlocksCoords[1] = new int[] {blockID, z, x};
+						selectedBlocksIDs[1] = id;
+						selectedBlocksCoords[1] = new int[] {x, y, z};
 					}
 				}
 				// This is reached in the same tap that made countOfSelection 2, so a matching pair

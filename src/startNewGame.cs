@@ -64,9 +64,9 @@ public class startNewGame : MonoBehaviour
 	
 	
 	public void LevelToContainer(GameObject container, string levelName, int LevelNumber, string LevelType) {
-		showLevel __level = new showLevel(container);
-		__level.readLevelFromAssets(levelName);
-		__level.buildLevel(LevelNumber, LevelType);
+		showLevel level = new showLevel(container);
+		level.readLevelFromAssets(levelName);
+		level.buildLevel(LevelNumber, LevelType);
 	}
 	
 	//Что происходит при нажатии на кнопку Играем
