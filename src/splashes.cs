@@ -8,7 +8,7 @@ public class splashes : MonoBehaviour {
 	public GameObject LogoRU;
 	// Use this for initialization
 	void Start () {
-		StartCoroutine(setSplashTexture());
+		StartCoroutine(goToMainMenu());
 		System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
 		if (Syladex.Localization.DetectLanguage() == "Russian")
 		{ LogoRU.SetActive(true); } else { LogoEN.SetActive(true); }
@@ -19,7 +19,7 @@ public class splashes : MonoBehaviour {
 		
 	}
 	
-	IEnumerator setSplashTexture(){
+	IEnumerator goToMainMenu(){
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel("mainmenu");
 	}
